@@ -67,7 +67,7 @@ namespace Installer.Extensions
         {
 
             var value = OpenKeyInView(regPath, registryView);
-            if (value == null) return string.Empty; ; // registry path does not exist
+            if (value == null) return string.Empty; // registry path does not exist
 
             object keyRet = value.GetValue(keyValue);
             if (keyRet == null) return string.Empty;  //value does not exist
