@@ -66,10 +66,10 @@ namespace Installer.Extensions
         public string GetRegistryValue(string regPath, string keyValue, string registryView)
         {
 
-            var value = OpenKeyInView(regPath, registryView);
-            if (value == null) return string.Empty; // registry path does not exist
+            var key = OpenKeyInView(regPath, registryView);
+            if (key == null) return string.Empty; // registry path does not exist
 
-            object keyRet = value.GetValue(keyValue);
+            object keyRet = key.GetValue(keyValue);
             if (keyRet == null) return string.Empty;  //value does not exist
 
             return keyRet.ToString();
