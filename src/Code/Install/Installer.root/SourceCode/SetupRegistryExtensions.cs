@@ -38,7 +38,7 @@ namespace Installer.Extensions
                         break;
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 // Ignore errors
             }
@@ -92,7 +92,6 @@ namespace Installer.Extensions
             }
             else
             {
-                string aMsg = string.Format("RegistryView '{0}' not recognized", registryView);
                 return null;
             }
 
@@ -107,9 +106,8 @@ namespace Installer.Extensions
                     localKey = baseKey.OpenSubKey(key, false);
                 }
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string aMsg = string.Format("Error opening key in registry view. Exception: {0}. InnerException: {1}", ex.Message, ex.InnerException);
                 return null;
             }
             return localKey;
