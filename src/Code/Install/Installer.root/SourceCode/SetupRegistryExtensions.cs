@@ -7,7 +7,7 @@ namespace Installer.Extensions
     public class SetupRegistryExtensions
     {
         /// <summary>
-        /// Delete's the registy path if exists base.
+        /// Delete's the registry path if exists base.
         /// </summary>
         /// <param name="regPath">The reg path.</param>
         /// <param name="rootkey">The rootkey.</param>
